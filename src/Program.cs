@@ -31,7 +31,7 @@ namespace PkhexDump
             var allPkm = new List<PKM>();
             const BindingFlags BF = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
 
-            // 1) Iterate all members
+            // Iterate all members
             foreach (var m in save.GetType().GetMembers(BF))
             {
                 object val = null;
@@ -51,19 +51,19 @@ namespace PkhexDump
                         continue;
                 }
 
-                // 2) If it’s an array…
+                // If it’s an array…
                 if (val is Array arr)
                 {
                     var elemType = arr.GetType().GetElementType();
 
-                    // a) flat PKM[]
+                    // flat PKM[]
                     if (elemType == typeof(PKM))
                     {
                         foreach (PKM p in arr)
                             if (p is not null && p.Species != 0)
                                 allPkm.Add(p);
                     }
-                    // b) jagged PKM[][]
+                    // jagged PKM[][]
                     else if (elemType?.IsArray == true && elemType.GetElementType() == typeof(PKM))
                     {
                         foreach (Array row in arr)
@@ -75,7 +75,7 @@ namespace PkhexDump
                 }
             }
 
-            // 3) Project to the four summary fields
+            // Project to the four summary fields
             var summaries = allPkm
                 .Select(p => new
                 {
@@ -86,7 +86,7 @@ namespace PkhexDump
                 })
                 .ToList();
 
-            // 4) Dump to JSON
+            // Dump to JSON
             var outPath = "all_pokemon.json";
             var opts    = new JsonSerializerOptions { WriteIndented = true };
             File.WriteAllText(outPath, JsonSerializer.Serialize(summaries, opts));
